@@ -354,10 +354,12 @@ namespace weather
 			update(zips[0].InnerText);
 			down.downloadradar();
 			checkver();
+			this.timer1.Enabled = true;
 		}
 		
 		private void exi(object sender, System.EventArgs e)
 		{
+			notifyIcon1.Visible=false;
 			Application.Exit();
 		}
 		
