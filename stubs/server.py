@@ -4,10 +4,9 @@ icons and radar image, the update server (updates.example) and the crash-log col
 (crashlogs.example). The program reaches it as its HTTP proxy, so each request line carries the full URL.
 A GET is answered with the file of that name from data/ (404 when there is none); a request with a
 `log` parameter has the decoded log appended to crashlogs.txt in the working folder and is answered `ok`.
-Usage: server.py [port]; it prints the port that it listens on.
+It listens on a free port and prints it.
 """
 import os
-import sys
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import parse_qs, urlsplit
 
@@ -35,6 +34,6 @@ class Handler(BaseHTTPRequestHandler):
         self.wfile.write(body)
 
 
-server = ThreadingHTTPServer(("127.0.0.1", int(sys.argv[1]) if len(sys.argv) > 1 else 0), Handler)
+server = ThreadingHTTPServer(("127.0.0.1", 0), Handler)
 print(server.server_address[1], flush=True)
 server.serve_forever()
