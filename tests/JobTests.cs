@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -107,6 +108,18 @@ namespace weather.Tests
             Assert.StartsWith("Weather: Light Snow\nTemperature: -1\n", summary);
             Assert.Contains("Dewpoint: -4\nHeat Index: NA\nWind Chill: -8\nVisibility: 1.25", summary);
         }
+
+        [Fact]
+        public void ALongerFeedIsReadWholeAndTheIniAfterItAlone()
+        {
+            ini("KSFO.xml", "f", "");
+            File.WriteAllText("KSFO.xml", File.ReadAllText(Path.Combine(stubs, "data", "KSFO.xml"))
+                .Replace("</current_observation>", "<ob_source>ASOS</ob_source><ob_type>hourly</ob_type></current_observation>"));
+            Assert.Equal("hourly", parse.Main("KSFO.xml", 0)[42, 1]);
+            string[,] settings = parse.Main("ini.xml", 1);
+            Assert.Equal("f", settings[1, 1]);
+            Assert.Null(settings[5, 1]);
+        }
     }
 
     public class MainFormTests : Workspace
@@ -178,19 +191,7 @@ namespace weather.Tests
 
     public class UpdateCheckTests : Workspace
     {
-        public UpdateCheckTests() : base(newer()) { }
-
-        // A copy of stubs/ whose update server names a newer version.
-        private static string newer()
-        {
-            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(copy, "data"));
-            File.Copy(Path.Combine(stubs, "server.py"), Path.Combine(copy, "server.py"));
-            foreach (string file in Directory.GetFiles(Path.Combine(stubs, "data")))
-                File.Copy(file, Path.Combine(copy, "data", Path.GetFileName(file)));
-            File.WriteAllText(Path.Combine(copy, "data", "getv.html"), "1.1.0.0\n");
-            return copy;
-        }
+        public UpdateCheckTests() : base(stubsWith("1.1.0.0\n")) { }
 
         [Fact]
         public void ANewerVersionAsksAndNoKeepsRunning()
@@ -214,6 +215,24 @@ namespace weather.Tests
             using (MainForm form = new MainForm())
                 Assert.Equal("San Francisco International Airport, CA", find<Label>(form, "location").Text);
             Assert.NotNull(asked);
+        }
+    }
+
+    public class UpdateServerDownTests : Workspace
+    {
+        public UpdateServerDownTests() : base(stubsWith(null)) { }
+
+        [Fact]
+        public void TheStationStillShowsAndARefreshWithNoServerKeepsIt()
+        {
+            ini("KSFO.xml", "f", "");
+            using (MainForm form = new MainForm())
+            {
+                Assert.Equal("San Francisco International Airport, CA", find<Label>(form, "location").Text);
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+                typeof(MainForm).GetMethod("tick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+                Assert.Equal("San Francisco International Airport, CA", find<Label>(form, "location").Text);
+            }
         }
     }
 

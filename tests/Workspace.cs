@@ -30,6 +30,21 @@ namespace weather.Tests
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.StandardOutput.ReadLine());
         }
 
+        // A copy of stubs/ whose update server names the given version, or has none (null).
+        protected static string stubsWith(string version)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(copy, "data"));
+            File.Copy(Path.Combine(stubs, "server.py"), Path.Combine(copy, "server.py"));
+            foreach (string file in Directory.GetFiles(Path.Combine(stubs, "data")))
+                File.Copy(file, Path.Combine(copy, "data", Path.GetFileName(file)));
+            if (version == null)
+                File.Delete(Path.Combine(copy, "data", "getv.html"));
+            else
+                File.WriteAllText(Path.Combine(copy, "data", "getv.html"), version);
+            return copy;
+        }
+
         private static string root()
         {
             string d = AppDomain.CurrentDomain.BaseDirectory;

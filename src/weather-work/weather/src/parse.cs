@@ -42,6 +42,7 @@ namespace xml
                 tagnames = doc.GetElementsByTagName("current_observation");
             }
             XmlNodeList nodeList = tagnames[0].ChildNodes;
+            weather = new string[Math.Max(41, nodeList.Count), 2];
             for (int count = 0; count < nodeList.Count; count++)
             {
                 weather[count, 0] = nodeList[count].Name;

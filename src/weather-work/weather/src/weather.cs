@@ -450,7 +450,7 @@ namespace weather
 			down.downloadpic();
 			System.IO.Stream InputStream = System.IO.File.Open(System.Environment.CurrentDirectory+"/pic.jpg",System.IO.FileMode.Open);
 			System.Drawing.Image.FromStream(InputStream);
-			pic.Image=System.Drawing.Image.FromStream (InputStream);
+			pic.Image=new System.Drawing.Bitmap(System.Drawing.Image.FromStream (InputStream));
 			InputStream.Close();
 			location.Text=weather[5, 1];
 			this.ConnectionExists();
@@ -481,7 +481,14 @@ namespace weather
 			XmlDocument doc = new XmlDocument();
 			doc.Load("ini.xml");
 			XmlNodeList zips = doc.SelectNodes("ini/name");
+			try
+			{
 			update(zips[0].InnerText);
+			}
+			catch (WebException)
+			{
+				// the last observation stays shown; the next tick tries again
+			}
 		}
 		
 		private void balshow(object sender, MouseEventArgs e)
@@ -532,7 +539,14 @@ namespace weather
 		public void checkver()
 		{
 		WebClient download = new WebClient();
+		try
+		{
 		download.DownloadFile("http://updates.example/getv.html",System.Environment.CurrentDirectory+"/ver.txt");
+		}
+		catch (WebException)
+		{
+			return;
+		}
 		String ver = Assembly.GetExecutingAssembly().GetName().Version.ToString();
         StreamReader str= new StreamReader("ver.txt");
 		String pl=str.ReadToEnd();
