@@ -109,7 +109,7 @@ namespace weather
             
             
         }
-        public string binetostr(string[,] arr, string sys)
+        public string combinetostr(string[,] arr, string sys)
         {
             if (sys.Equals("f"))
             {

@@ -10,7 +10,7 @@ namespace weather
         public string path = "http://www.weather.gov/xml/current_obs/";
         public string picp = "http://weather.gov/weather/images/fcicons/";
         public string pic = "";
-        public string rader = "http://radar.weather.gov/Conus/Loop/NatLoop_Small.gif";
+        public string radar = "http://radar.weather.gov/Conus/Loop/NatLoop_Small.gif";
         public void setfile(string fle)
         {
             file = fle;
@@ -37,7 +37,7 @@ namespace weather
         public void downloadradar()
         {
             WebClient client = new WebClient();
-            client.DownloadFile(rader, Environment.CurrentDirectory + "/" + "radar.gif");
+            client.DownloadFile(radar, Environment.CurrentDirectory + "/" + "radar.gif");
         }
     }
 }

@@ -244,8 +244,8 @@ namespace weather
 			
 		private void button1_Click(object sender, System.EventArgs e)
 		{
-			Form stay = new Stations();
-			stay.Visible=true;
+			Form stations = new Stations();
+			stations.Visible=true;
 		}
 	}
 }

@@ -82,8 +82,8 @@ namespace weather
 
         private void button1_Click(object sender, EventArgs e)
         {
-            Form stay = new Stations();
-            stay.Visible = true;
+            Form stations = new Stations();
+            stations.Visible = true;
         }
 
         private void button2_Click(object sender, EventArgs e)

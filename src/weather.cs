@@ -289,7 +289,7 @@ namespace weather
 			this.radar.TabIndex = 21;
 			this.radar.Text = "Open RADAR";
 			this.radar.UseVisualStyleBackColor = true;
-			this.radar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.button1_Click);
+			this.radar.MouseUp += new System.Windows.Forms.MouseEventHandler(this.radar_MouseUp);
 			// 
 			// rad
 			// 
@@ -350,8 +350,8 @@ namespace weather
 			
 			XmlDocument doc = new XmlDocument();
 			doc.Load("ini.xml");
-			XmlNodeList zips = doc.SelectNodes("ini/name");
-			update(zips[0].InnerText);
+			XmlNodeList names = doc.SelectNodes("ini/name");
+			update(names[0].InnerText);
 			down.downloadradar();
 			checkver();
 			this.timer1.Enabled = true;
@@ -480,10 +480,10 @@ namespace weather
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.Load("ini.xml");
-			XmlNodeList zips = doc.SelectNodes("ini/name");
+			XmlNodeList names = doc.SelectNodes("ini/name");
 			try
 			{
-			update(zips[0].InnerText);
+			update(names[0].InnerText);
 			}
 			catch (WebException)
 			{
@@ -499,20 +499,20 @@ namespace weather
 			    debug(e.ToString(), 0);
 				XmlDocument doc2 = new XmlDocument();
 				doc2.Load("ini.xml");
-				XmlNodeList zips=doc2.SelectNodes("ini/name");
+				XmlNodeList names=doc2.SelectNodes("ini/name");
 				string[,]weather;
-				weather=parse.Main(zips[0].InnerText, 0);
+				weather=parse.Main(names[0].InnerText, 0);
 				combine arraytostr=new combine();
 				XmlDocument doc = new XmlDocument();
 				doc.Load("ini.xml");
 				XmlNodeList systems = doc.SelectNodes("ini/system");
-				string popup=arraytostr.binetostr(weather, systems[0].InnerText);
+				string popup=arraytostr.combinetostr(weather, systems[0].InnerText);
 				notifyIcon1.ShowBalloonTip(20,weather[5, 1],popup,ToolTipIcon.Info);
 			}
 		}
 		
 		
-		private void button1_Click(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void radar_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (radar.Text=="Open RADAR")
 			{
@@ -538,10 +538,10 @@ namespace weather
 		}
 		public void checkver()
 		{
-		WebClient download = new WebClient();
+		WebClient client = new WebClient();
 		try
 		{
-		download.DownloadFile("http://updates.example/getv.html",System.Environment.CurrentDirectory+"/ver.txt");
+		client.DownloadFile("http://updates.example/getv.html",System.Environment.CurrentDirectory+"/ver.txt");
 		}
 		catch (WebException)
 		{
@@ -549,10 +549,10 @@ namespace weather
 		}
 		String ver = Assembly.GetExecutingAssembly().GetName().Version.ToString();
         StreamReader str= new StreamReader("ver.txt");
-		String pl=str.ReadToEnd();
+		String latest=str.ReadToEnd();
 		str.Close();
-		pl=pl.Replace("\n","");
-			if (ver!=pl)
+		latest=latest.Replace("\n","");
+			if (ver!=latest)
 			{
 				if (MessageBox.Show("A new version is available.\nDo you want to update?","Update",MessageBoxButtons.YesNo)==DialogResult.Yes)
 				{

@@ -103,8 +103,8 @@ namespace weather.Tests
             string[] c = new combine().getarray(weather, "c");
             Assert.Equal(new[] { "Temperature:\n-1", "Dewpoint:\n-4", "Wind Chill:\n-8", "Humidity:\n80" }, new[] { c[1], c[11], c[13], c[2] });
 
-            Assert.Contains("Temperature: 30\nHumidity: 80\n", new combine().binetostr(weather, "f"));
-            string summary = new combine().binetostr(weather, "c");
+            Assert.Contains("Temperature: 30\nHumidity: 80\n", new combine().combinetostr(weather, "f"));
+            string summary = new combine().combinetostr(weather, "c");
             Assert.StartsWith("Weather: Light Snow\nTemperature: -1\n", summary);
             Assert.Contains("Dewpoint: -4\nHeat Index: NA\nWind Chill: -8\nVisibility: 1.25", summary);
         }
