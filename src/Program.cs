@@ -84,7 +84,7 @@ namespace weather
             if (proceed == 1)
             {
                 StreamWriter sw = new StreamWriter("debug.log", true, Encoding.ASCII);
-                if (startend == (int)1)
+                if (startend == 1)
                 {
                     sw.WriteLine("");
                     sw.WriteLine("-------------Debug Log-------------");
@@ -92,7 +92,7 @@ namespace weather
                     sw.WriteLine("-----------------------------------");
                     sw.WriteLine("|                                 |");
                 }
-                else if (startend == (int)2)
+                else if (startend == 2)
                 {
                     sw.WriteLine("|                                 |");
                     sw.WriteLine("-----------End Debug Log-----------");
@@ -100,7 +100,7 @@ namespace weather
                     sw.WriteLine("-----------------------------------");
                     sw.WriteLine("");
                 }
-                else if (startend == (int)0)
+                else if (startend == 0)
                 {
                     sw.Write(DateTime.Now + ": ");
                     sw.WriteLine(message);

@@ -177,9 +177,6 @@ namespace weather
 		
 		private void savex(object sender, System.EventArgs e)
 		{
-		    XmlDocument doc = new XmlDocument();
-		    doc.Load("ini.xml");
-		    XmlNodeList nodeList = doc.ChildNodes;
 		    string t="";
 		    
 		    if(fah.Checked)

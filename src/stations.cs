@@ -155,7 +155,6 @@ namespace weather
         private string[] initstates()
         {
             string[] states = new string[50];
-            states[0] = "AL";
             states.SetValue("AL", 0);
             states.SetValue("AK", 1);
             states.SetValue("AZ", 2);
@@ -217,7 +216,7 @@ namespace weather
             
             foreach(string st in stats[listBox1.SelectedIndex])
             {
-                if (st == (null))
+                if (st == null)
                     return;
                 listBox2.Items.Add(st);
             }

@@ -449,7 +449,6 @@ namespace weather
 			down.setpic(weather[35, 1]);
 			down.downloadpic();
 			System.IO.Stream InputStream = System.IO.File.Open(System.Environment.CurrentDirectory+"/pic.jpg",System.IO.FileMode.Open);
-			System.Drawing.Image.FromStream(InputStream);
 			pic.Image=new System.Drawing.Bitmap(System.Drawing.Image.FromStream (InputStream));
 			InputStream.Close();
 			location.Text=weather[5, 1];
@@ -503,9 +502,7 @@ namespace weather
 				string[,]weather;
 				weather=parse.Main(names[0].InnerText, 0);
 				combine arraytostr=new combine();
-				XmlDocument doc = new XmlDocument();
-				doc.Load("ini.xml");
-				XmlNodeList systems = doc.SelectNodes("ini/system");
+				XmlNodeList systems = doc2.SelectNodes("ini/system");
 				string popup=arraytostr.combinetostr(weather, systems[0].InnerText);
 				notifyIcon1.ShowBalloonTip(20,weather[5, 1],popup,ToolTipIcon.Info);
 			}
